@@ -1,0 +1,142 @@
+/*
+ * Holds a message as numbered text fields and converts it to and from a small line-based XML form.
+ * setString fills a Hashtable keyed by int id, and toString writes one field element per line for
+ * ids 0 to 64. unpack reads that same layout back by finding quote characters, not by using an XML
+ * parser, so it depends on each field sitting on its own line with the id before the value.
+ */
+using System;
+using System.IO;
+using System.Collections;
+using System.Text;
+namespace RallaTor.GUI
+{
+    /// <summary>
+    /// Summary description for ISOMsg.
+    /// </summary>
+    public class ISOMsg
+    {
+        /// <summary>
+        /// Maps boxed int field ids to their string values, with one value per id.
+        /// </summary>
+        private System.Collections.Hashtable hshTable;
+
+        public ISOMsg()
+        {
+            this.hshTable = new Hashtable();
+        }
+
+        /// <summary>
+        /// Hashtable.Add throws on a duplicate id and the exception is swallowed, so the first
+        /// value set for an id is kept and later ones are silently dropped.
+        /// </summary>
+        public void setString(int id, string value)
+        {
+            try
+            {
+
+                this.hshTable.Add(id, value);
+            }
+            catch (Exception)
+            {
+            }
+
+        }
+        public string getString(int id)
+        {
+            try
+            {
+                // An unknown id yields an empty string, so a missing field cannot be told apart
+                // from one set to empty; hasField makes that distinction.
+                return this.hshTable.ContainsKey(id) ? this.hshTable[id].ToString() : "";
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+        public bool hasField(int id)
+        {
+            try
+            {
+                return this.hshTable.ContainsKey(id);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+        public string toString()
+        {
+            try
+            {
+                StringBuilder sb = new StringBuilder();
+                sb.Append("<isomsg>" + Convert.ToChar(13) + Convert.ToChar(10));
+                // Only ids 0 through 64 are written; a field stored under any other id stays in
+                // memory but never appears in the output.
+                for (int z = 0; z < 65; z++)
+                {
+                    if ((this.hasField(z)) == true)
+                    {
+                        // Each field becomes one line, e.g. id 3 with value abc gives   <field
+                        // id="3" value="abc"/> followed by CR LF, which is the shape unpack
+                        // expects.
+                        sb.Append("  <field id=\"" + z + "\" value=\"" + this.getString(z) + "\"/>" + Convert.ToChar(13) + Convert.ToChar(10));
+
+                    }
+                }
+                sb.Append("</isomsg>" + Convert.ToChar(13) + Convert.ToChar(10));
+
+                return sb.ToString();
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+
+        public static ISOMsg unpack(string XMLString)
+        {
+
+            ISOMsg _i = new ISOMsg();
+            try
+            {
+                StringReader sr = new StringReader(XMLString);
+                string linea = "";
+                int id = 0;
+                string valor = "";
+                int pos, pfin, pvini, pvfin;
+                while (true)
+                {
+                    // Reads until ReadLine returns null; the opening and closing tags contain
+                    // isomsg after position 0 and are skipped, and every other line is parsed as a
+                    // field.
+                    linea = sr.ReadLine();
+                    if (linea == null) break;
+                    // Las lineas de la etiqueta isomsg se saltan
+                    if (linea.IndexOf("isomsg") > 0) continue;
+                    {//if1start
+                        // 1) Leer
+                        pos = linea.IndexOf('"', 1); // donde comienza el cod de campo
+                        pfin = linea.IndexOf('"', pos + 1);//donde termi
+                        // For   <field id="7" value="x"/> the first quote found from index 1 opens
+                        // the id and the next one closes it, giving 7; the third and fourth quotes
+                        // then bound the value x.
+                        id = int.Parse(linea.Substring(pos + 1, (pfin - (pos + 1))));
+                        pvini = linea.IndexOf('"', pfin + 1);
+                        pvfin = linea.IndexOf('"', pvini + 1);
+                        valor = linea.Substring(pvini + 1, (pvfin - (pvini + 1)));
+                        _i.setString(id, valor);
+                    }//if1end
+                }
+                return _i;
+            }
+            catch (Exception)
+            {
+                // Any line that does not fit the pattern, such as a blank line or a non-numeric
+                // id, makes the whole result null instead of a partial message.
+                return null;
+            }
+
+        }
+    }
+}
