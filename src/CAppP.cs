@@ -208,7 +208,7 @@ namespace RallaTor.GUI
 				if(!restrictedAccess)
 				{
 
-					frmPasswordP pwd = new frmPasswordP();
+					frmPassword pwd = new frmPassword();
 					pwd.Init(new object[]{CApp.ModulePrefix + pModule, pDescription});
 					pwd.ShowDialog();
 					if(pwd.DialogResult == DialogResult.OK)

@@ -122,7 +122,7 @@ namespace RallaTor.GUI
                 else if (control is DevExpress.XtraBars.BarDockControl)
                     if (toolbar)
                     {
-                        Traducir((RallaTor.Controls.LLToolbar)((DevExpress.XtraBars.BarDockControl)control).Manager);
+                        Traducir(((DevExpress.XtraBars.BarDockControl)control).Manager);
                         toolbar = false;
                     }
 
@@ -192,7 +192,7 @@ namespace RallaTor.GUI
                 else if (control is DevExpress.XtraBars.BarDockControl)
                     if (toolbar)
                     {
-                        Traducir((RallaTor.Controls.LLToolbar)((DevExpress.XtraBars.BarDockControl)control).Manager);
+                        Traducir(((DevExpress.XtraBars.BarDockControl)control).Manager);
                         toolbar = false;
                     }
 
@@ -669,7 +669,7 @@ namespace RallaTor.GUI
                 {
                     if (toolbar)
                     {
-                        Traducir((RallaTor.Controls.LLToolbar)((DevExpress.XtraBars.BarDockControl)control).Manager);
+                        Traducir(((DevExpress.XtraBars.BarDockControl)control).Manager);
                         toolbar = false;
                     }
                 }

@@ -580,6 +580,9 @@ namespace RallaTor.GUI
             if (ValidateAccess(pProcedureName, pTitle))
             {
                 object[] objArray = new object[] { pProcedureName, pModule, pQueryParams };
+                Cursor.Current = Cursors.WaitCursor;
+                try { bll.ExecuteSql(pProcedureName, pQueryParams, pModule); }
+                finally { Cursor.Current = current; }
             }
         }
 

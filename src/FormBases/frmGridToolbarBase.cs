@@ -409,6 +409,17 @@ namespace RallaTor.GUI.FormBases
             "DevExpress.XtraBars.BarDockControl",
             "System.Windows.Forms.StatusBar"});
             // 
+            // dbToolbar
+            // 
+            this.dbToolbar.Bars.AddRange(new DevExpress.XtraBars.Bar[] {
+            this.tblPrinting,
+            this.bar1});
+            this.dbToolbar.Items.AddRange(new DevExpress.XtraBars.BarItem[] {
+            this.btnPrint,
+            this.barButtonItem1,
+            this.barSubItem1,
+            this.barSubItem2});
+            // 
             // frmGridToolbarBase
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
