@@ -298,6 +298,32 @@ public class PantallasTests
 	}
 
 	[Fact]
+	public void Pantalla_restaura_el_diseno_del_modulo()
+	{
+		Ui.Preparar();
+		File.WriteAllText(CApp.ExeDir + "Pantalla.gridView1.xml", "<Layout><Column FieldName=\"nombre\" Caption=\"Nombre completo\" Width=\"150\" Visible=\"true\"/></Layout>");
+		try
+		{
+			frmPantalla f = Ui.Abrir();
+			Assert.Equal(new[] { "Nombre completo" }, ((DataGridView)f.dbGrid.Controls[0]).Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+		}
+		finally { File.Delete(CApp.ExeDir + "Pantalla.gridView1.xml"); }
+	}
+
+	[Fact]
+	public void F1_abre_la_ayuda_en_su_pagina_de_bienvenida()
+	{
+		Ui.Preparar();
+		string llamada = Path.GetTempFileName(), visor = llamada + ".sh";
+		File.WriteAllText(visor, "#!/bin/sh\necho \"$1\" > " + llamada + "\n");
+		System.Diagnostics.Process.Start("chmod", "+x " + visor).WaitForExit();
+		Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", visor);
+		Ui.Tecla(CApp.CreateForm(typeof(frmSimple), "Simple"), Keys.F1);
+		for (int i = 0; i < 50 && new FileInfo(llamada).Length == 0; i++) Thread.Sleep(100);
+		Assert.EndsWith("ayuda/ayuda.chm::/Bienvenidos.htm", File.ReadAllText(llamada).Trim());
+	}
+
+	[Fact]
 	public void Error_no_manejado_se_registra_y_de_ORA_20000_muestra_solo_el_texto()
 	{
 		Entorno.Iniciar();

@@ -83,6 +83,17 @@ namespace RallaTor.GUI.FormBases
 
         }
 
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			// Mono no convierte F1 en HelpRequested: aquí se pide la ayuda como lo haría Windows.
+			if (keyData == Keys.F1)
+			{
+				OnHelpRequested(new HelpEventArgs(Control.MousePosition));
+				return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
         private void frmBase_HelpRequested(object sender, System.Windows.Forms.HelpEventArgs hlpevent)
         {
             string helpPath = @"ayuda\ayuda.chm";
