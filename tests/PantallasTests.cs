@@ -201,7 +201,7 @@ public class PantallasTests
 		frmPantalla maestro = Ui.Abrir();
 		DataRowView fila = maestro.dataViewToolbar[2];
 		frmPantalla detalle = (frmPantalla)CApp.CreateForm(typeof(frmPantalla), "Detalle", new object[] { fila });
-		Assert.Equal(1, detalle.dataViewToolbar.Count);
+		Assert.Single(detalle.dataViewToolbar.Cast<DataRowView>());
 		Assert.Equal("O'Brien", detalle.dataViewToolbar[0]["codigo"]);
 		QueryParams qp = new QueryParams();
 		qp.AddRecursiveConditionParam(QueryParams.PredefinedTags.DetailRelationTag, "AND", "visitas", ">", "2");
@@ -279,7 +279,7 @@ public class PantallasTests
 		vertical.Rows.Add(saldo);
 		form.Controls.AddRange(new Control[] { etiqueta, activo, pestanas, rejilla, diseno, vertical });
 		BarManager barras = new BarManager();
-		BarButtonItem guardar = new BarButtonItem { Caption = "Guardar", Hint = "" };
+		BarButtonItem guardar = new BarButtonItem { Caption = "Guardar" };
 		barras.Items.Add(guardar);
 		Bar bar = new Bar();
 		bar.LinksPersistInfo.Add(new LinkPersistInfo(guardar));

@@ -122,14 +122,14 @@ namespace DevExpress.XtraBars
 
 	public class BarItem
 	{
-		string caption;
+		string caption = "";
 		public BarManager Manager { get; set; }
 		public string Caption
 		{
 			get { return caption; }
 			set { caption = value; if (Manager != null) Manager.Texto(this); }
 		}
-		public string Hint { get; set; }
+		public string Hint { get; set; } = "";
 		public int Id { get; set; }
 		public string Name { get; set; }
 		public int ImageIndex { get; set; }
