@@ -295,6 +295,10 @@ public class PantallasTests
 		CApp.TraducirForm(control, toolbar);
 		Assert.Equal("Name", control.Controls[0].Text);
 		Assert.Equal("Desconocida", CApp.TraducirPalabra("Desconocida"));
+		string[] mensaje = null;
+		Ui.AlAbrir<dlgMessageBox>(d => { mensaje = new[] { d.Title.Text, d.Message.Text }; d.btnAceptar.PerformClick(); });
+		CApp.ShowMessage("Cliente", "Datos", true);
+		Assert.Equal(new[] { "Data", "Customer" }, mensaje);
 	}
 
 	[Fact]

@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Data;
 using DevExpress.XtraBars;
 using RallaTor.BLL;
