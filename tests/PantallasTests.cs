@@ -63,10 +63,14 @@ static class Ui
 			typeof(Form).GetMethod("ProcessDialogKey", b).Invoke(f, new object[] { k });
 	}
 
-	/// <summary>Pulsa el botón de la barra que muestra ese texto.</summary>
+	/// <summary>Pulsa con el ratón el botón de la barra que muestra ese texto (un botón seleccionable toma el foco).</summary>
 	public static void Pulsar(Form f, string texto)
 	{
-		f.Controls.OfType<BarDockControl>().SelectMany(d => d.Controls.OfType<Button>()).First(b => b.Text == texto).PerformClick();
+		Button b = f.Controls.OfType<BarDockControl>().SelectMany(d => d.Controls.OfType<Button>()).First(x => x.Text == texto);
+		MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+		IntPtr centro = (IntPtr)((b.Height / 2 << 16) | b.Width / 2);
+		wndProc.Invoke(b, new object[] { Message.Create(b.Handle, 0x201, (IntPtr)1, centro) });
+		wndProc.Invoke(b, new object[] { Message.Create(b.Handle, 0x202, IntPtr.Zero, centro) });
 	}
 
 	public static void Preparar()
@@ -163,14 +167,20 @@ public class PantallasTests
 		Assert.Equal(DataGridViewContentAlignment.MiddleRight, Ui.Celda(f, "saldo").InheritedStyle.Alignment);
 		Assert.Equal(DataGridViewContentAlignment.MiddleCenter, Ui.Celda(f, "alta").InheritedStyle.Alignment);
 		Assert.Equal(DataGridViewContentAlignment.MiddleRight, Ui.Celda(f, "visitas").InheritedStyle.Alignment);
+		DataGridView g = (DataGridView)f.dbGrid.Controls[0];
+		g.Focus();
+		g.CurrentCell = Ui.Celda(f, "nombre");
+		g.BeginEdit(true);
+		g.EditingControl.Text = "Ana María";
+		g.EndEdit();
+		Ui.Pulsar(f, "Guardar");
+		Assert.False(f.dataViewToolbar.Table.DataSet.HasChanges());
+		Assert.Equal("Ana María", CApp.bll.GetPage("Datos", null, "Pantalla", 1, 1).Tables[0].Rows[0]["nombre"]);
 		Ui.Pulsar(f, "Siguiente");
 		Assert.Equal("Siguiente", f.ultimo.Caption);
 		Assert.Equal("O'Brien", f.dataViewToolbar[0]["codigo"]);
 		Ui.Pulsar(f, "Anterior");
-		f.dataViewToolbar[0]["nombre"] = "Ana María";
-		Ui.Pulsar(f, "Guardar");
-		Assert.False(f.dataViewToolbar.Table.DataSet.HasChanges());
-		Assert.Equal("Ana María", CApp.bll.GetPage("Datos", null, "Pantalla", 1, 1).Tables[0].Rows[0]["nombre"]);
+		Assert.Equal("Ana María", f.dataViewToolbar[0]["nombre"]);
 	}
 
 	[Fact]
@@ -230,13 +240,12 @@ public class PantallasTests
 			Ui.Pulsar(f, "Exportar a Excel");
 		Assert.False(pidio);
 		f.dbGrid.Controls[0].Focus();
-		Ui.AlAbrir<Form>(d =>
+		using (Ui.AlAbrir<Form>(d =>
 		{
 			Ui.Todos(d).OfType<ComboBox>().First(c => c.Text == "").Text = archivo;
 			Ui.Todos(d).OfType<Button>().First(b => b.Text == "Save").PerformClick();
-		});
-
-		Ui.Pulsar(f, "Exportar a Excel");
+		}))
+			Ui.Pulsar(f, "Exportar a Excel");
 		using (FileStream s = File.OpenRead(archivo))
 		{
 			NPOI.SS.UserModel.ISheet hoja = new NPOI.HSSF.UserModel.HSSFWorkbook(s).GetSheetAt(0);

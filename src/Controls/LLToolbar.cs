@@ -100,6 +100,7 @@ namespace RallaTor.Controls
 
 		public void SaveData()
 		{
+			Form.BindingContext[dataView].EndCurrentEdit();
 			bllInstance.SaveTable(dataView.Table, queryName, queryParams, moduleName);
 		}
 

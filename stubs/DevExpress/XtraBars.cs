@@ -72,7 +72,7 @@ namespace DevExpress.XtraBars
 				{
 					BarItem it = l.Item;
 					if (it.Manager == null) it.Manager = this;
-					Button bt = new Button { Text = it.Caption, Tag = it };
+					Button bt = new BotonBarra { Text = it.Caption, Tag = it };
 					bt.Click += (s, e) => it.Clic(this);
 					dock.Controls.Add(bt);
 				}
@@ -84,6 +84,12 @@ namespace DevExpress.XtraBars
 			foreach (Control c in dock.Controls) if (c.Tag == it) c.Text = it.Caption;
 			dock.PerformLayout();
 		}
+	}
+
+	// Botón de una barra: como los de DevExpress, no quita el foco a los controles del formulario
+	class BotonBarra : Button
+	{
+		public BotonBarra() { SetStyle(ControlStyles.Selectable, false); }
 	}
 
 	public class BarDockControl : Control
