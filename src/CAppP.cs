@@ -137,12 +137,12 @@ namespace RallaTor.GUI
 				{
 					try
 					{
-						foreach(frmBase f in MainForm.MdiChildren)
+						foreach(Form f in MainForm.MdiChildren)
 						{
 							if(f.GetType() == pFormBaseType)
 							{
 								f.Activate();
-								return f;
+								return (frmBase)f;
 							}
 						}					
 					}
@@ -208,14 +208,16 @@ namespace RallaTor.GUI
 				if(!restrictedAccess)
 				{
 
-					frmPassword pwd = new frmPassword();
-					pwd.Init(new object[]{CApp.ModulePrefix + pModule, pDescription});
-					pwd.ShowDialog();
-					if(pwd.DialogResult == DialogResult.OK)
+					using(frmPassword pwd = new frmPassword())
 					{
-						return true;
+						pwd.Init(new object[]{CApp.ModulePrefix + pModule, pDescription});
+						pwd.ShowDialog();
+						if(pwd.DialogResult == DialogResult.OK)
+						{
+							return true;
+						}
+						return false;
 					}
-					return false;
 				}
 				else
 				{
@@ -269,7 +271,7 @@ namespace RallaTor.GUI
 				messageBoxForm.btnAceptar.Text = TraducirPalabra(messageBoxForm.btnAceptar.Text);
 			}
 			messageBoxForm.DialogResult = DialogResult.None;
-			Form active = messageBoxForm.FindForm();
+			Form active = Form.ActiveForm;
 			try
 			{
 				messageBoxForm.Parent = messageBoxForm.FindForm();
@@ -320,7 +322,7 @@ namespace RallaTor.GUI
 				messageBoxForm.btnCancelar.Text = CancelarMessage1;
 			}
 			messageBoxForm.DialogResult = DialogResult.None;
-			Form active = messageBoxForm.FindForm();
+			Form active = Form.ActiveForm;
 			try
 			{
 				messageBoxForm.Parent = active;
@@ -412,8 +414,11 @@ namespace RallaTor.GUI
 
 		public static string GetLineasDocumento()
 		{
-			object obj = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Telbefen\POS Retail 8.0.0", true).GetValue("LineasDocumento", "");
-			return obj.ToString();
+			using(Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Telbefen\POS Retail 8.0.0", true))
+			{
+				object obj = key == null ? "" : key.GetValue("LineasDocumento", "");
+				return obj.ToString();
+			}
 		}
 
 		#region Licencia

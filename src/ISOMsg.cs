@@ -26,15 +26,14 @@ namespace RallaTor.GUI
         }
 
         /// <summary>
-        /// Hashtable.Add throws on a duplicate id and the exception is swallowed, so the first
-        /// value set for an id is kept and later ones are silently dropped.
+        /// Sets the value of an id, replacing the one it had.
         /// </summary>
         public void setString(int id, string value)
         {
             try
             {
 
-                this.hshTable.Add(id, value);
+                this.hshTable[id] = value;
             }
             catch (Exception)
             {
@@ -79,8 +78,8 @@ namespace RallaTor.GUI
                     {
                         // Each field becomes one line, e.g. id 3 with value abc gives   <field
                         // id="3" value="abc"/> followed by CR LF, which is the shape unpack
-                        // expects.
-                        sb.Append("  <field id=\"" + z + "\" value=\"" + this.getString(z) + "\"/>" + Convert.ToChar(13) + Convert.ToChar(10));
+                        // expects; quotes, ampersands and angle brackets in the value are escaped as in XML.
+                        sb.Append("  <field id=\"" + z + "\" value=\"" + System.Security.SecurityElement.Escape(this.getString(z)) + "\"/>" + Convert.ToChar(13) + Convert.ToChar(10));
 
                     }
                 }
@@ -107,13 +106,12 @@ namespace RallaTor.GUI
                 int pos, pfin, pvini, pvfin;
                 while (true)
                 {
-                    // Reads until ReadLine returns null; the opening and closing tags contain
-                    // isomsg after position 0 and are skipped, and every other line is parsed as a
-                    // field.
+                    // Reads until ReadLine returns null; the opening and closing tags are skipped,
+                    // and every other line is parsed as a field.
                     linea = sr.ReadLine();
                     if (linea == null) break;
                     // Las lineas de la etiqueta isomsg se saltan
-                    if (linea.IndexOf("isomsg") > 0) continue;
+                    if (linea.TrimStart().StartsWith("<isomsg") || linea.TrimStart().StartsWith("</isomsg")) continue;
                     {//if1start
                         // 1) Leer
                         pos = linea.IndexOf('"', 1); // donde comienza el cod de campo
@@ -124,7 +122,7 @@ namespace RallaTor.GUI
                         id = int.Parse(linea.Substring(pos + 1, (pfin - (pos + 1))));
                         pvini = linea.IndexOf('"', pfin + 1);
                         pvfin = linea.IndexOf('"', pvini + 1);
-                        valor = linea.Substring(pvini + 1, (pvfin - (pvini + 1)));
+                        valor = linea.Substring(pvini + 1, (pvfin - (pvini + 1))).Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&amp;", "&");
                         _i.setString(id, valor);
                     }//if1end
                 }

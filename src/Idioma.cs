@@ -699,14 +699,15 @@ namespace RallaTor.GUI
             {
                 columna.Caption = traduccion(columna.Caption);
             }
-            if (tree.Nodes.Count > 0)
+            if (tree.Nodes.Count > 0 && tree.DataSource == null)
                 Nodes(tree.Nodes);
         }
         void Nodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)
         {
             foreach (DevExpress.XtraTreeList.Nodes.TreeListNode nodo in nodes)
             {
-                nodo.SetValue(0, traduccion(nodo.GetDisplayText(0)));
+                if (nodo.GetValue(0) is string)
+                    nodo.SetValue(0, traduccion(nodo.GetDisplayText(0)));
                 if (nodo.HasChildren)
                     Nodes(nodo.Nodes);
             }

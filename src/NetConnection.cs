@@ -95,19 +95,20 @@ namespace RallaTor.GUI
             }
             catch (SocketException exception)
             {
-                Console.WriteLine("No fue posible conectarse via TCP", exception);
+                Console.WriteLine("No fue posible conectarse via TCP: {0}", exception);
+                this.tcpClient.Close();
                 return flag;
             }
             catch (ApplicationException exception2)
             {
-                Console.WriteLine("No fue posible conectarse via TCP", exception2);
+                Console.WriteLine("No fue posible conectarse via TCP: {0}", exception2);
                 try
                 {
                     this.tcpClient.Close();
                 }
                 catch (ApplicationException exception3)
                 {
-                    Console.WriteLine("No fue posible cerrar la conexion TCP", exception3);
+                    Console.WriteLine("No fue posible cerrar la conexion TCP: {0}", exception3);
                 }
             }
             return flag;
@@ -125,9 +126,10 @@ namespace RallaTor.GUI
                 {
                     buffer = new byte[this.tcpClient.ReceiveBufferSize + 1];
                     count = this.networkStream.Read(buffer, 0, Convert.ToInt32(this.tcpClient.ReceiveBufferSize));
+                    if (count == 0) throw new System.IO.IOException("La conexión se cerró antes de recibir el mensaje completo");
                     str = str + Encoding.ASCII.GetString(buffer, 0, count);
                 }
-                while (!str.Substring(str.Length - 11).Equals("</isomsg>" + Convert.ToChar(13) + Convert.ToChar(10)));
+                while (!str.EndsWith("</isomsg>" + Convert.ToChar(13) + Convert.ToChar(10), StringComparison.Ordinal));
                 msg = ISOMsg.unpack(str);
                 this.tcpClient.Close();
             }
@@ -301,12 +303,12 @@ namespace RallaTor.GUI
                 {
                     try
                     {
-                        foreach (frmBase base2 in MainForm.MdiChildren)
+                        foreach (Form base2 in MainForm.MdiChildren)
                         {
                             if (base2.GetType() == pFormBaseType)
                             {
                                 base2.Activate();
-                                return base2;
+                                return (frmBase)base2;
                             }
                         }
                     }
@@ -369,20 +371,22 @@ namespace RallaTor.GUI
             {
                 if (!restrictedAccess)
                 {
-                    RallaTor.GUI.Dialogs.MessageBoxes.frmPassword password = new RallaTor.GUI.Dialogs.MessageBoxes.frmPassword();
-                    password.Init(new object[] { ModulePrefix + pModule, pDescription });
-                    password.ShowDialog();
-                    if ((password.textEdit1.Text != "") && (password.textEdit1.Text != null))
+                    using (RallaTor.GUI.Dialogs.MessageBoxes.frmPassword password = new RallaTor.GUI.Dialogs.MessageBoxes.frmPassword())
                     {
-                        queryparams = new QueryParams();
-                        queryparams.AddReplaceParam("PASSWORD", password.textEdit1.Text);
-                        Sup = Helpers.Nvl(bll.GetSingleValue("seguridad", queryparams, "General"), "").ToString(); ;
+                        password.Init(new object[] { ModulePrefix + pModule, pDescription });
+                        password.ShowDialog();
+                        if ((password.textEdit1.Text != "") && (password.textEdit1.Text != null))
+                        {
+                            queryparams = new QueryParams();
+                            queryparams.AddReplaceParam("PASSWORD", password.textEdit1.Text);
+                            Sup = Helpers.Nvl(bll.GetSingleValue("seguridad", queryparams, "General"), "").ToString(); ;
+                        }
+                        if (password.DialogResult == DialogResult.OK)
+                        {
+                            return true;
+                        }
+                        return false;
                     }
-                    if (password.DialogResult == DialogResult.OK)
-                    {
-                        return true;
-                    }
-                    return false;
                 }
                 ShowMessage("El usuario no tiene acceso a esta opción", pDescription, true);
                 return false;
@@ -435,7 +439,7 @@ namespace RallaTor.GUI
                 messageBoxForm.btnAceptar.Text = TraducirPalabra(messageBoxForm.btnAceptar.Text);
             }
             messageBoxForm.DialogResult = DialogResult.None;
-            Form form = messageBoxForm.FindForm();
+            Form form = Form.ActiveForm;
             try
             {
                 messageBoxForm.Parent = messageBoxForm.FindForm();
@@ -486,7 +490,7 @@ namespace RallaTor.GUI
                 messageBoxForm.btnCancelar.Text = str4;
             }
             messageBoxForm.DialogResult = DialogResult.None;
-            Form form = messageBoxForm.FindForm();
+            Form form = Form.ActiveForm;
             try
             {
                 messageBoxForm.Parent = form;
@@ -588,7 +592,10 @@ namespace RallaTor.GUI
 
         public static string GetLineasDocumento()
         {
-            return Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Telbefen\POS Retail 8.0.0", true).GetValue("LineasDocumento", "").ToString();
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Telbefen\POS Retail 8.0.0", true))
+            {
+                return key == null ? "" : key.GetValue("LineasDocumento", "").ToString();
+            }
         }
 
         public static bool ValidateLicence()
@@ -671,7 +678,8 @@ namespace RallaTor.GUI
             CApp.EventLog.WriteLog(e);
             if (e.Message.IndexOf("ORA-20000") >= 0)
             {
-                CApp.ShowMessage(e.Message.Substring(11, e.Message.IndexOf("ORA-", 11) - 12), "Advertencia", true);
+                int fin = e.Message.IndexOf("ORA-", 11);
+                CApp.ShowMessage(fin < 0 ? e.Message.Substring(11).TrimEnd() : e.Message.Substring(11, fin - 12), "Advertencia", true);
                 return DialogResult.OK;
             }
             return DevExpress.XtraEditors.XtraMessageBox.Show("Ocurrió un Error en la Aplicación: \r\n" + e.Message + "\r\nRepórtelo a su Departamento de Soporte", "Advertencia", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

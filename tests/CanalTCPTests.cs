@@ -62,18 +62,41 @@ public class CanalTCPTests
     }
 
     [Fact]
+    public async Task Send_ConexionCerradaAntesDelFin_AvisaYDevuelveNull()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var sw = Task.Run(() =>
+        {
+            using (var c = listener.AcceptTcpClient())
+            {
+                c.GetStream().Read(new byte[4096], 0, 4096);
+                c.GetStream().Write(Encoding.ASCII.GetBytes("<isomsg>\r\n"), 0, 10);
+            }
+        });
+        string titulo = null;
+        Ui.AlAbrir<RallaTor.GUI.Dialogs.MessageBoxes.dlgMessageBox>(d => { titulo = d.Title.Text; d.btnAceptar.PerformClick(); });
+        int puerto = ((IPEndPoint)listener.LocalEndpoint).Port;
+        Assert.Null(new CanalTCP("127.0.0.1", puerto.ToString(), "5000").Send(Mensaje("0", "0200")));
+        await sw;
+        listener.Stop();
+        Assert.Equal("Error al recibir el Mensaje de Respuesta", titulo);
+    }
+
+    [Fact]
     public void ToStringYUnpack_IdaYVuelta()
     {
-        string s = Mensaje("0", "0800", "11", "123456", "64", "fin").toString();
+        string s = Mensaje("0", "0800", "11", "123456", "43", "Tienda \"Centro\"", "64", "fin").toString();
         var r = ISOMsg.unpack(s);
         Assert.Equal("fin", r.getString(64));
+        Assert.Equal("Tienda \"Centro\"", r.getString(43));
         Assert.Equal(s, r.toString());
     }
 
     [Fact]
-    public void SetString_IdRepetido_ConservaElPrimerValor()
+    public void SetString_IdRepetido_ReemplazaElValor()
     {
-        Assert.Equal("a", Mensaje("2", "a", "2", "b").getString(2));
+        Assert.Equal("b", Mensaje("2", "a", "2", "b").getString(2));
     }
 
     [Fact]

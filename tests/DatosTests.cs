@@ -67,6 +67,17 @@ public class DatosTests
 	}
 
 	[Fact]
+	public void LineasDocumentoDelRegistroOVacioSinLaClave()
+	{
+		Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Telbefen\POS Retail 8.0.0", false);
+		Assert.Equal("", CAppP.GetLineasDocumento());
+		using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Telbefen\POS Retail 8.0.0"))
+			key.SetValue("LineasDocumento", "40");
+		Assert.Equal("40", CAppP.GetLineasDocumento());
+		Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Telbefen\POS Retail 8.0.0");
+	}
+
+	[Fact]
 	public void SecuenciaAvanzaEnCadaLlamada()
 	{
 		Assert.Equal(1L, CApp.GetSequence("sfa_s_diccionario"));

@@ -213,6 +213,11 @@ public class PantallasTests
 		frmPantalla detalle = (frmPantalla)CApp.CreateForm(typeof(frmPantalla), "Detalle", new object[] { fila });
 		Assert.Single(detalle.dataViewToolbar.Cast<DataRowView>());
 		Assert.Equal("O'Brien", detalle.dataViewToolbar[0]["codigo"]);
+		DataRowView nueva = maestro.dataViewToolbar.AddNew();
+		nueva["codigo"] = "Z";
+		nueva.EndEdit();
+		detalle = (frmPantalla)CApp.CreateForm(typeof(frmPantalla), "Detalle", new object[] { nueva });
+		Assert.Empty(detalle.dataViewToolbar.Cast<DataRowView>());
 		QueryParams qp = new QueryParams();
 		qp.AddRecursiveConditionParam(QueryParams.PredefinedTags.DetailRelationTag, "AND", "visitas", ">", "2");
 		detalle = (frmPantalla)CApp.CreateForm(typeof(frmPantalla), "Detalle", new object[] { qp });
@@ -286,7 +291,14 @@ public class PantallasTests
 		total.Properties.Caption = "Total";
 		saldo.ChildRows.Add(total);
 		vertical.Rows.Add(saldo);
-		form.Controls.AddRange(new Control[] { etiqueta, activo, pestanas, rejilla, diseno, vertical });
+		DevExpress.XtraTreeList.TreeList arbol = new DevExpress.XtraTreeList.TreeList(), enlazado = new DevExpress.XtraTreeList.TreeList { DataSource = new DataTable() };
+		DevExpress.XtraTreeList.Nodes.TreeListNode[] nodos = { new DevExpress.XtraTreeList.Nodes.TreeListNode(), new DevExpress.XtraTreeList.Nodes.TreeListNode(), new DevExpress.XtraTreeList.Nodes.TreeListNode() };
+		nodos[0].SetValue(0, "Cliente");
+		nodos[1].SetValue(0, 5);
+		nodos[2].SetValue(0, "Cliente");
+		arbol.Nodes.AddRange(new[] { nodos[0], nodos[1] });
+		enlazado.Nodes.Add(nodos[2]);
+		form.Controls.AddRange(new Control[] { etiqueta, activo, pestanas, rejilla, diseno, vertical, arbol, enlazado });
 		BarManager barras = new BarManager();
 		BarButtonItem guardar = new BarButtonItem { Caption = "Guardar" };
 		barras.Items.Add(guardar);
@@ -298,6 +310,7 @@ public class PantallasTests
 		Assert.Equal(new[] { "Customer", "Active", "Data", "Name", "Data", "Customer", "Balance", "Sum", "Save" },
 			new[] { etiqueta.Text, activo.Text, pestanas.TabPages[0].Text, vista.Columns[0].Caption, grupo.Text,
 				grupo.Items.Cast<DevExpress.XtraLayout.BaseLayoutItem>().First().Text, saldo.Properties.Caption, total.Properties.Caption, guardar.Caption });
+		Assert.Equal(new object[] { "Customer", 5, "Cliente" }, nodos.Select(n => n.GetValue(0)));
 		UserControl control = new UserControl();
 		control.Controls.Add(new LabelControl { Text = "Nombre" });
 		LLToolbar toolbar = new LLToolbar();
@@ -346,6 +359,9 @@ public class PantallasTests
 		Ui.AlAbrir<dlgMessageBox>(d => { texto = d.Message.Text; d.btnAceptar.PerformClick(); });
 		new CustomExceptionHandler().OnThreadException(null, new ThreadExceptionEventArgs(new Exception("ORA-20000: Saldo insuficiente\nORA-06512: en línea 1")));
 		Assert.Equal("Saldo insuficiente", texto);
+		Ui.AlAbrir<Form>(m => { texto = m is dlgMessageBox ? ((dlgMessageBox)m).Message.Text : m.Text; m.DialogResult = DialogResult.OK; });
+		new CustomExceptionHandler().OnThreadException(null, new ThreadExceptionEventArgs(new Exception("ORA-20000: Caja cerrada\n")));
+		Assert.Equal("Caja cerrada", texto);
 		bool mostrado = false;
 		Ui.AlAbrir<Form>(m => { mostrado = true; m.DialogResult = DialogResult.OK; });
 		new CustomExceptionHandler().OnThreadException(null, new ThreadExceptionEventArgs(new Exception("Otra falla")));

@@ -123,6 +123,7 @@ namespace RallaTor.GUI.FormBases
                     // Keeps the master row for derived forms; the primary key of its table drives
                     // the filter below.
                     currentRow = pArgs[0] as System.Data.DataRowView;
+                    DataRowVersion version = currentRow.Row.HasVersion(DataRowVersion.Original) ? DataRowVersion.Original : DataRowVersion.Default;
 
                     foreach (DataColumn dc in currentRow.Row.Table.PrimaryKey)
                     {
@@ -130,18 +131,18 @@ namespace RallaTor.GUI.FormBases
                         {
                             // String keys are quoted with embedded single quotes doubled, e.g. a'b
                             // becomes 'a''b'; the Original version is used so the filter matches
-                            // the stored key even if the row was edited.
-                            myQp.AddRecursiveConditionParam(QueryParams.PredefinedTags.DetailRelationTag, "AND", dc.ColumnName, "=", "'" + currentRow.Row[dc.ColumnName, DataRowVersion.Original].ToString().Replace("'", "''") + "'");
+                            // the stored key even if the row was edited, and a newly added row,
+                            // which has none, gives its own key.
+                            myQp.AddRecursiveConditionParam(QueryParams.PredefinedTags.DetailRelationTag, "AND", dc.ColumnName, "=", "'" + currentRow.Row[dc.ColumnName, version].ToString().Replace("'", "''") + "'");
                         }
                         else
                         {
-                            myQp.AddRecursiveConditionParam(QueryParams.PredefinedTags.DetailRelationTag, "AND", dc.ColumnName, "=", currentRow.Row[dc.ColumnName, DataRowVersion.Original].ToString());
+                            myQp.AddRecursiveConditionParam(QueryParams.PredefinedTags.DetailRelationTag, "AND", dc.ColumnName, "=", currentRow.Row[dc.ColumnName, version].ToString());
                         }
                     }
 
-                    // Set only after every key column was read. A row with no Original version,
-                    // such as a newly added one, throws; the error is logged and the previous
-                    // QueryParams is kept.
+                    // Set only after every key column was read; on an error it is logged and
+                    // the previous QueryParams is kept.
                     QueryParams = myQp;
                 }
                 catch (System.Exception e)

@@ -43,6 +43,7 @@ namespace DevExpress.XtraTreeList
 	{
 		public List<Columns.TreeListColumn> Columns { get; } = new List<Columns.TreeListColumn>();
 		public Nodes.TreeListNodes Nodes { get; } = new Nodes.TreeListNodes();
+		public object DataSource { get; set; }
 	}
 }
 
@@ -60,11 +61,12 @@ namespace DevExpress.XtraTreeList.Nodes
 		public TreeListNodes Nodes { get; } = new TreeListNodes();
 		public bool HasChildren { get { return Nodes.Count > 0; } }
 		public void SetValue(object columnID, object value) { valores[columnID] = value; }
-		public string GetDisplayText(object columnID)
+		public object GetValue(object columnID)
 		{
 			object v;
-			return valores.TryGetValue(columnID, out v) ? System.Convert.ToString(v) : "";
+			return valores.TryGetValue(columnID, out v) ? v : null;
 		}
+		public string GetDisplayText(object columnID) { return System.Convert.ToString(GetValue(columnID)); }
 	}
 }
 
