@@ -33,7 +33,7 @@ namespace RallaTor.GUI
 
         public ISOMsg Send(ISOMsg m)
         {
-            ISOMsg m2 = null;
+            ISOMsg response = null;
             try
             {
                 if (this.Connect())
@@ -41,7 +41,7 @@ namespace RallaTor.GUI
                     byte[] bytes = Encoding.ASCII.GetBytes(m.toString());
                     this.networkStream = this.tcpClient.GetStream();
                     this.networkStream.Write(bytes, 0, bytes.Length);
-                    m2 = this.receive();
+                    response = this.receive();
                 }
             }
             catch (SocketException exception)
@@ -51,41 +51,40 @@ namespace RallaTor.GUI
                 {
                     this.tcpClient.Close();
                 }
-                catch (ApplicationException exception2)
+                catch (ApplicationException closeException)
                 {
-                    CApp.ShowMessage(exception2.Message, "No fue posible cerrar la conexion TCP", false);
+                    CApp.ShowMessage(closeException.Message, "No fue posible cerrar la conexion TCP", false);
                 }
             }
-            catch (System.IO.IOException exception3)
+            catch (System.IO.IOException exception)
             {
-                CApp.ShowMessage(exception3.Message, "Error al recibir el Mensaje de Respuesta", false);
+                CApp.ShowMessage(exception.Message, "Error al recibir el Mensaje de Respuesta", false);
                 try
                 {
                     this.tcpClient.Close();
                 }
-                catch (ApplicationException exception4)
+                catch (ApplicationException closeException)
                 {
-                    CApp.ShowMessage(exception4.Message, "No fue posible cerrar la conexion TCP", false);
+                    CApp.ShowMessage(closeException.Message, "No fue posible cerrar la conexion TCP", false);
                 }
             }
-            catch (ApplicationException exception5)
+            catch (ApplicationException exception)
             {
-                CApp.ShowMessage(exception5.Message, "Error al enviar el mensaje", false);
+                CApp.ShowMessage(exception.Message, "Error al enviar el mensaje", false);
                 try
                 {
                     this.tcpClient.Close();
                 }
-                catch (ApplicationException exception6)
+                catch (ApplicationException closeException)
                 {
-                    CApp.ShowMessage(exception6.Message, "No fue posible cerrar la conexion TCP", false);
+                    CApp.ShowMessage(closeException.Message, "No fue posible cerrar la conexion TCP", false);
                 }
             }
-            return m2;
+            return response;
         }
 
         private bool Connect()
         {
-            bool flag = false;
             this.tcpClient = new TcpClient();
             try
             {
@@ -97,21 +96,21 @@ namespace RallaTor.GUI
             {
                 Console.WriteLine("No fue posible conectarse via TCP: {0}", exception);
                 this.tcpClient.Close();
-                return flag;
+                return false;
             }
-            catch (ApplicationException exception2)
+            catch (ApplicationException exception)
             {
-                Console.WriteLine("No fue posible conectarse via TCP: {0}", exception2);
+                Console.WriteLine("No fue posible conectarse via TCP: {0}", exception);
                 try
                 {
                     this.tcpClient.Close();
                 }
-                catch (ApplicationException exception3)
+                catch (ApplicationException closeException)
                 {
-                    Console.WriteLine("No fue posible cerrar la conexion TCP: {0}", exception3);
+                    Console.WriteLine("No fue posible cerrar la conexion TCP: {0}", closeException);
                 }
             }
-            return flag;
+            return false;
         }
 
         private ISOMsg receive()
@@ -125,11 +124,11 @@ namespace RallaTor.GUI
                 do
                 {
                     buffer = new byte[this.tcpClient.ReceiveBufferSize + 1];
-                    count = this.networkStream.Read(buffer, 0, Convert.ToInt32(this.tcpClient.ReceiveBufferSize));
+                    count = this.networkStream.Read(buffer, 0, this.tcpClient.ReceiveBufferSize);
                     if (count == 0) throw new System.IO.IOException("La conexión se cerró antes de recibir el mensaje completo");
                     str = str + Encoding.ASCII.GetString(buffer, 0, count);
                 }
-                while (!str.EndsWith("</isomsg>" + Convert.ToChar(13) + Convert.ToChar(10), StringComparison.Ordinal));
+                while (!str.EndsWith("</isomsg>\r\n", StringComparison.Ordinal));
                 msg = ISOMsg.unpack(str);
                 this.tcpClient.Close();
             }
@@ -140,21 +139,21 @@ namespace RallaTor.GUI
                 {
                     this.tcpClient.Close();
                 }
-                catch (ApplicationException exception2)
+                catch (ApplicationException closeException)
                 {
-                    CApp.ShowMessage(exception2.Message, "No fue posible cerrar la conexion TCP", false);
+                    CApp.ShowMessage(closeException.Message, "No fue posible cerrar la conexion TCP", false);
                 }
             }
-            catch (ApplicationException exception3)
+            catch (ApplicationException exception)
             {
-                CApp.ShowMessage(exception3.Message, "Error al recibir el Mensaje de Respuesta", false);
+                CApp.ShowMessage(exception.Message, "Error al recibir el Mensaje de Respuesta", false);
                 try
                 {
                     this.tcpClient.Close();
                 }
-                catch (ApplicationException exception4)
+                catch (ApplicationException closeException)
                 {
-                    CApp.ShowMessage(exception4.Message, "No fue posible cerrar la conexion TCP", false);
+                    CApp.ShowMessage(closeException.Message, "No fue posible cerrar la conexion TCP", false);
                 }
             }
             return msg;
@@ -268,32 +267,32 @@ namespace RallaTor.GUI
             }
         }
 
-        public static frmBase CreateForm(System.Type pFormBaseType, string pText)
+        public static frmBase CreateForm(Type pFormBaseType, string pText)
         {
             return CreateForm(pFormBaseType, pText, false);
         }
 
-        public static frmBase CreateForm(System.Type pFormBaseType, bool pOpenModal)
+        public static frmBase CreateForm(Type pFormBaseType, bool pOpenModal)
         {
             return CreateForm(pFormBaseType, null, false, null, pOpenModal);
         }
 
-        public static frmBase CreateForm(System.Type pFormBaseType, string pText, bool pOneInstance)
+        public static frmBase CreateForm(Type pFormBaseType, string pText, bool pOneInstance)
         {
             return CreateForm(pFormBaseType, pText, pOneInstance, null);
         }
 
-        public static frmBase CreateForm(System.Type pFormBaseType, string pText, object[] pArgs)
+        public static frmBase CreateForm(Type pFormBaseType, string pText, object[] pArgs)
         {
             return CreateForm(pFormBaseType, pText, false, pArgs);
         }
 
-        public static frmBase CreateForm(System.Type pFormBaseType, string pText, bool pOneInstance, object[] pArgs)
+        public static frmBase CreateForm(Type pFormBaseType, string pText, bool pOneInstance, object[] pArgs)
         {
             return CreateForm(pFormBaseType, pText, pOneInstance, pArgs, false);
         }
 
-        public static frmBase CreateForm(System.Type pFormBaseType, string pText, bool pOneInstance, object[] pArgs, bool pOpenModal)
+        public static frmBase CreateForm(Type pFormBaseType, string pText, bool pOneInstance, object[] pArgs, bool pOpenModal)
         {
             Cursor current = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
@@ -303,12 +302,12 @@ namespace RallaTor.GUI
                 {
                     try
                     {
-                        foreach (Form base2 in MainForm.MdiChildren)
+                        foreach (Form child in MainForm.MdiChildren)
                         {
-                            if (base2.GetType() == pFormBaseType)
+                            if (child.GetType() == pFormBaseType)
                             {
-                                base2.Activate();
-                                return (frmBase)base2;
+                                child.Activate();
+                                return (frmBase)child;
                             }
                         }
                     }
@@ -316,23 +315,23 @@ namespace RallaTor.GUI
                     {
                     }
                 }
-                frmBase base3;
+                frmBase form;
                 try
                 {
-                    base3 = (frmBase)Activator.CreateInstance(pFormBaseType);
+                    form = (frmBase)Activator.CreateInstance(pFormBaseType);
                     if (pText != null)
                     {
-                        base3.Text = pText;
+                        form.Text = pText;
                     }
-                    base3.Init(pArgs);
+                    form.Init(pArgs);
                     if (pOpenModal)
                     {
-                        base3.ShowDialog();
+                        form.ShowDialog();
                     }
                     else
                     {
-                        base3.MdiParent = MainForm;
-                        base3.Show();
+                        form.MdiParent = MainForm;
+                        form.Show();
                     }
                 }
                 catch (Exception exception)
@@ -340,7 +339,7 @@ namespace RallaTor.GUI
                     DevExpress.XtraEditors.XtraMessageBox.Show(exception.Message);
                     return null;
                 }
-                return base3;
+                return form;
             }
             finally
             {
@@ -357,7 +356,7 @@ namespace RallaTor.GUI
         {
             QueryParams queryparams = new QueryParams();
             queryparams.AddReplaceParam("MODULO", ModulePrefix + pModule);
-            if (Helpers.ObjToInt64(bll.GetSingleValue("MODULEEXISTS", queryparams, "General")) == 0L)
+            if (Helpers.ObjToInt64(bll.GetSingleValue("MODULEEXISTS", queryparams, "General")) == 0)
             {
                 if (!CreateModules)
                 {
@@ -371,17 +370,17 @@ namespace RallaTor.GUI
             {
                 if (!restrictedAccess)
                 {
-                    using (RallaTor.GUI.Dialogs.MessageBoxes.frmPassword password = new RallaTor.GUI.Dialogs.MessageBoxes.frmPassword())
+                    using (frmPassword pwd = new frmPassword())
                     {
-                        password.Init(new object[] { ModulePrefix + pModule, pDescription });
-                        password.ShowDialog();
-                        if ((password.textEdit1.Text != "") && (password.textEdit1.Text != null))
+                        pwd.Init(new object[] { ModulePrefix + pModule, pDescription });
+                        pwd.ShowDialog();
+                        if ((pwd.textEdit1.Text != "") && (pwd.textEdit1.Text != null))
                         {
                             queryparams = new QueryParams();
-                            queryparams.AddReplaceParam("PASSWORD", password.textEdit1.Text);
-                            Sup = Helpers.Nvl(bll.GetSingleValue("seguridad", queryparams, "General"), "").ToString(); ;
+                            queryparams.AddReplaceParam("PASSWORD", pwd.textEdit1.Text);
+                            Sup = Helpers.Nvl(bll.GetSingleValue("seguridad", queryparams, "General"), "").ToString();
                         }
-                        if (password.DialogResult == DialogResult.OK)
+                        if (pwd.DialogResult == DialogResult.OK)
                         {
                             return true;
                         }
@@ -404,7 +403,7 @@ namespace RallaTor.GUI
             QueryParams queryparams = new QueryParams();
             queryparams.AddReplaceParam("USUARIO", pUserId);
             queryparams.AddReplaceParam("MODULO", pModule);
-            if (Helpers.ObjToInt64(bll.GetSingleValue("USERINMODULE", queryparams, "General")) == 0L)
+            if (Helpers.ObjToInt64(bll.GetSingleValue("USERINMODULE", queryparams, "General")) == 0)
             {
                 return false;
             }
@@ -416,7 +415,7 @@ namespace RallaTor.GUI
             QueryParams queryparams = new QueryParams();
             queryparams.AddReplaceParam("PASSWORD", pPassword);
             queryparams.AddReplaceParam("MODULO", pModule);
-            if (Helpers.ObjToInt64(bll.GetSingleValue("USERINMODULEBYPWD", queryparams, "General",true)) == 0L)
+            if (Helpers.ObjToInt64(bll.GetSingleValue("USERINMODULEBYPWD", queryparams, "General",true)) == 0)
             {
                 return false;
             }
@@ -460,10 +459,10 @@ namespace RallaTor.GUI
 
         public static DialogResult ShowMessage(string Message, string Title, bool traducir, bool yesNo)
         {
-            string str = "[F12]                                                                  &Si";
-            string str2 = "[Esc]                                                                  &No";
-            string str3 = "[F12]                                                                  &Aceptar";
-            string str4 = "[Esc]                                                                  &Cancelar";
+            string AceptarMessage = "[F12]                                                                  &Si";
+            string CancelarMessage = "[Esc]                                                                  &No";
+            string AceptarMessage1 = "[F12]                                                                  &Aceptar";
+            string CancelarMessage1 = "[Esc]                                                                  &Cancelar";
             if (messageBoxForm == null)
             {
                 messageBoxForm = new dlgMessageBox();
@@ -474,20 +473,20 @@ namespace RallaTor.GUI
             {
                 messageBoxForm.Title.Text = TraducirPalabra(Title);
                 messageBoxForm.Message.Text = TraducirPalabra(Message);
-                str = TraducirPalabra(str);
-                str2 = TraducirPalabra(str2);
-                str3 = TraducirPalabra(str3);
-                str4 = TraducirPalabra(str4);
+                AceptarMessage = TraducirPalabra(AceptarMessage);
+                CancelarMessage = TraducirPalabra(CancelarMessage);
+                AceptarMessage1 = TraducirPalabra(AceptarMessage1);
+                CancelarMessage1 = TraducirPalabra(CancelarMessage1);
             }
             if (yesNo)
             {
-                messageBoxForm.btnAceptar.Text = str;
-                messageBoxForm.btnCancelar.Text = str2;
+                messageBoxForm.btnAceptar.Text = AceptarMessage;
+                messageBoxForm.btnCancelar.Text = CancelarMessage;
             }
             else
             {
-                messageBoxForm.btnAceptar.Text = str3;
-                messageBoxForm.btnCancelar.Text = str4;
+                messageBoxForm.btnAceptar.Text = AceptarMessage1;
+                messageBoxForm.btnCancelar.Text = CancelarMessage1;
             }
             messageBoxForm.DialogResult = DialogResult.None;
             Form form = Form.ActiveForm;
@@ -583,7 +582,6 @@ namespace RallaTor.GUI
             Cursor current = Cursor.Current;
             if (ValidateAccess(pProcedureName, pTitle))
             {
-                object[] objArray = new object[] { pProcedureName, pModule, pQueryParams };
                 Cursor.Current = Cursors.WaitCursor;
                 try { bll.ExecuteSql(pProcedureName, pQueryParams, pModule); }
                 finally { Cursor.Current = current; }
