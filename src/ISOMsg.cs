@@ -18,7 +18,7 @@ namespace RallaTor.GUI
         /// <summary>
         /// Maps boxed int field ids to their string values, with one value per id.
         /// </summary>
-        private System.Collections.Hashtable hshTable;
+        private Hashtable hshTable;
 
         public ISOMsg()
         {
@@ -69,21 +69,21 @@ namespace RallaTor.GUI
             try
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append("<isomsg>" + Convert.ToChar(13) + Convert.ToChar(10));
+                sb.Append("<isomsg>\r\n");
                 // Only ids 0 through 64 are written; a field stored under any other id stays in
                 // memory but never appears in the output.
-                for (int z = 0; z < 65; z++)
+                for (int id = 0; id < 65; id++)
                 {
-                    if ((this.hasField(z)) == true)
+                    if (this.hasField(id))
                     {
                         // Each field becomes one line, e.g. id 3 with value abc gives   <field
                         // id="3" value="abc"/> followed by CR LF, which is the shape unpack
                         // expects; quotes, ampersands and angle brackets in the value are escaped as in XML.
-                        sb.Append("  <field id=\"" + z + "\" value=\"" + System.Security.SecurityElement.Escape(this.getString(z)) + "\"/>" + Convert.ToChar(13) + Convert.ToChar(10));
+                        sb.Append("  <field id=\"" + id + "\" value=\"" + System.Security.SecurityElement.Escape(this.getString(id)) + "\"/>\r\n");
 
                     }
                 }
-                sb.Append("</isomsg>" + Convert.ToChar(13) + Convert.ToChar(10));
+                sb.Append("</isomsg>\r\n");
 
                 return sb.ToString();
             }
@@ -96,7 +96,7 @@ namespace RallaTor.GUI
         public static ISOMsg unpack(string XMLString)
         {
 
-            ISOMsg _i = new ISOMsg();
+            ISOMsg msg = new ISOMsg();
             try
             {
                 StringReader sr = new StringReader(XMLString);
@@ -112,10 +112,9 @@ namespace RallaTor.GUI
                     if (linea == null) break;
                     // Las lineas de la etiqueta isomsg se saltan
                     if (linea.TrimStart().StartsWith("<isomsg") || linea.TrimStart().StartsWith("</isomsg")) continue;
-                    {//if1start
-                        // 1) Leer
+                    {
                         pos = linea.IndexOf('"', 1); // donde comienza el cod de campo
-                        pfin = linea.IndexOf('"', pos + 1);//donde termi
+                        pfin = linea.IndexOf('"', pos + 1);//donde termina
                         // For   <field id="7" value="x"/> the first quote found from index 1 opens
                         // the id and the next one closes it, giving 7; the third and fourth quotes
                         // then bound the value x.
@@ -123,10 +122,10 @@ namespace RallaTor.GUI
                         pvini = linea.IndexOf('"', pfin + 1);
                         pvfin = linea.IndexOf('"', pvini + 1);
                         valor = linea.Substring(pvini + 1, (pvfin - (pvini + 1))).Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&amp;", "&");
-                        _i.setString(id, valor);
-                    }//if1end
+                        msg.setString(id, valor);
+                    }
                 }
-                return _i;
+                return msg;
             }
             catch (Exception)
             {
