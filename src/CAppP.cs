@@ -129,7 +129,7 @@ namespace RallaTor.GUI
 		}
 		public static frmBase CreateForm(Type pFormBaseType, string pText, bool pOneInstance, object[] pArgs, bool pOpenModal)
 		{							
-			Cursor CTMP = Cursor.Current;
+			Cursor current = Cursor.Current;
 			Cursor.Current = Cursors.WaitCursor;
 			try
 			{				
@@ -175,7 +175,7 @@ namespace RallaTor.GUI
 			}
 			finally
 			{
-				Cursor.Current = CTMP;
+				Cursor.Current = current;
 			}			
 		}
 
@@ -416,8 +416,7 @@ namespace RallaTor.GUI
 		{
 			using(Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Telbefen\POS Retail 8.0.0", true))
 			{
-				object obj = key == null ? "" : key.GetValue("LineasDocumento", "");
-				return obj.ToString();
+				return key == null ? "" : key.GetValue("LineasDocumento", "").ToString();
 			}
 		}
 

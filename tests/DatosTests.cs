@@ -7,7 +7,7 @@ using RallaTor.GUI.FormBases;
 using RallaTor.Utils;
 using Xunit;
 
-/// <summary>La capa de datos (issue 3) a través de CApp e Idioma, sobre una base nueva por prueba.</summary>
+/// <summary>La capa de datos a través de CApp e Idioma, sobre una base nueva por prueba.</summary>
 public class DatosTests
 {
 	public DatosTests() { Entorno.Iniciar(); }

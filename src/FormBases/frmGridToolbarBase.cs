@@ -201,7 +201,7 @@ namespace RallaTor.GUI.FormBases
             //Define el Encabezado y el Pie de la Página
             PageHeaderArea pageHeader = new PageHeaderArea();
             pageHeader.Content.Add(this.Text.ToUpper());
-            pageHeader.Font = new Font("Arial", (float)12, FontStyle.Bold);
+            pageHeader.Font = new Font("Arial", 12, FontStyle.Bold);
             pageHeader.LineAlignment = BrickAlignment.Near;
 
             PageFooterArea pageFooter = new PageFooterArea();
@@ -235,10 +235,9 @@ namespace RallaTor.GUI.FormBases
                         sf.Filter = "Archivos de Excel(*.xls)|*.xls";
                         if (sf.ShowDialog() == DialogResult.OK)
                         {
-                            GridViewExportLink link = null;
                             // The cast yields null for views that are not grid views, which leads
                             // to the message instead of an export.
-                            link = bv.CreateExportLink(new ExportXlsProvider(sf.FileName)) as GridViewExportLink;
+                            GridViewExportLink link = bv.CreateExportLink(new ExportXlsProvider(sf.FileName)) as GridViewExportLink;
 
                             if (link != null)
                             {

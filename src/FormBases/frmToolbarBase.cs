@@ -31,7 +31,7 @@ namespace RallaTor.GUI.FormBases
 		/// Read by frmDataViewToolbarBase.Init when it opens the toolbar, so it must be set before
 		/// that call.
 		/// </summary>
-		private RallaTor.Utils.QueryParams queryParams;
+		private QueryParams queryParams;
 		private bool xmlExists = false;
 
 		private System.ComponentModel.IContainer components;
@@ -61,12 +61,12 @@ namespace RallaTor.GUI.FormBases
         {
             QueryParams  qp = new QueryParams();
             qp.AddReplaceParam("MODULE", CApp.ModulePrefix + ModuleName);
-            object qppge = CApp.bll.GetSingleValue("PagingSize", qp, "General");
-            if (qppge == null || qppge == DBNull.Value)
+            object pageSize = CApp.bll.GetSingleValue("PagingSize", qp, "General");
+            if (pageSize == null || pageSize == DBNull.Value)
             {
-                qppge = CApp.GetParam("TPPP");
+                pageSize = CApp.GetParam("TPPP");
             }
-			dbToolbar.PageSize = qppge == null || int.Parse(qppge.ToString()) <= 0 ? 20 : int.Parse(qppge.ToString());
+			dbToolbar.PageSize = pageSize == null || int.Parse(pageSize.ToString()) <= 0 ? 20 : int.Parse(pageSize.ToString());
         }
 
 		public override void Init(object[] pArgs)
